@@ -1,0 +1,9 @@
+public class Constants {
+
+	public enum EnemyBossType
+	{
+		Giant,
+		Witch,
+		Dragon
+	}
+}
