@@ -138,13 +138,13 @@ public class EffectsHandler : MonoBehaviour {
 
 	public void ShowHeartEffect()
 	{
-		// Turning the effect off first restarts it when it is shown again while still visible. The
-		// earlier hide is still pending, though, so it can cut the new showing short.
+		// Turning the effect off first restarts it when it is shown again while still visible.
 		if (heartEffect.activeSelf) {
 			heartEffect.SetActive (false);
 		}
 
 		heartEffect.SetActive (true);
+		CancelInvoke ("HideHeartEffect");
 		Invoke ("HideHeartEffect", 4f);
 	}
 
@@ -155,6 +155,7 @@ public class EffectsHandler : MonoBehaviour {
 		}
 		
 		floorEffect.SetActive (true);
+		CancelInvoke ("HideFloorEffect");
 		Invoke ("HideFloorEffect", 4f);
 	}
 }

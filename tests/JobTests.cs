@@ -192,6 +192,9 @@ public class JobTests : IDisposable {
 		Clock.Advance (1f);
 		scene.effects.ShowHeartEffect ();
 		scene.effects.ShowFloorEffect ();
+		Clock.Advance (2f);
+		scene.effects.ShowHeartEffect ();
+		scene.effects.ShowFloorEffect ();
 		Clock.Advance (3.9f);
 		Assert.True (scene.effects.heartEffect.activeSelf && scene.effects.floorEffect.activeSelf);
 		Clock.Advance (0.1f);
