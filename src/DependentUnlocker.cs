@@ -130,34 +130,34 @@ public class DependentUnlocker : MonoBehaviour {
 		for (int i = 0; i < dependentBossItems.Length; i++) 
 		{
 			DependentBossObject obj = dependentBossItems[i];
-			bool active1 = false;
-			bool active2 = false;
+			bool groupActive = false;
+			bool unlockGroupActive = false;
 
 			//if my boss is not killed, enable me!
 			if (Controller.IsBossKilled (obj.myBossType)) {
 					
 				//my boss was killed, enable the activator group !!
 
-				active2 = true; //enable the activator group 
+				unlockGroupActive = true; //enable the activator group 
 				if (Controller.IsEnemyClanKilled(obj.unlockEnemyClanNumber))
 				{
 					//enemy clan is already killed, no sense to activate the group!
 
-					active2 = false; //disable the activator group 
+					unlockGroupActive = false; //disable the activator group 
 				}
 				
-				active1 = false; //disable myself
+				groupActive = false; //disable myself
 			}
 			else {
 				//my current boss is not yet killed , so enable myself
-				active1 = true; 
+				groupActive = true; 
 
 				//following items are disabled (activated only when this boss gets killed)
-				active2 = false; 
+				unlockGroupActive = false; 
 			}
 
-			EnableItems(obj.myGroup, obj.myMapItem, active1);
-			EnableItems(obj.unlockGroup, obj.unlockMapItem, active2);
+			EnableItems(obj.myGroup, obj.myMapItem, groupActive);
+			EnableItems(obj.unlockGroup, obj.unlockMapItem, unlockGroupActive);
 		}
 	}
 
