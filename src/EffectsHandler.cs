@@ -132,7 +132,7 @@ public class EffectsHandler : MonoBehaviour {
 
 	public void ShowThunderEffect()
 	{
-		Propeller propeller = (Instantiate (electricityPropellerPrefab, GameController.SharedController().player.faceTransform.position, Quaternion.identity) as Propeller);
+		Propeller propeller = Instantiate (electricityPropellerPrefab, GameController.SharedController().player.faceTransform.position, Quaternion.identity);
 		propeller.Init (GameController.SharedController().player.transform);
 	}
 
